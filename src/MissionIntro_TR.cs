@@ -127,12 +127,13 @@ public class MissionIntro_TR : MonoBehaviour
 
     private void OnGUI()
     {
-        // The text size is measured only while the mission is running and the menu is closed.
-        // Otherwise the last measured size is kept.
+        // The caption is measured and drawn only while the mission is running and the menu is
+        // closed, centred where MissionIntro_GI draws its own.
         if(!missionPlay.missionFinished && !missionClient.menuOn)
         {
             contentInfo = new GUIContent(str_MissionIntro);
             sizeInfo = styleInfo.CalcSize(contentInfo);
+            GUI.Label(new Rect(screenWidth * 0.515f - sizeInfo.x * 0.5f, screenHeight * 0.16f, infoSize, infoSize), str_MissionIntro, styleInfo);
         }
     }
 
