@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The start. It does Unity's part on the engine's stand-in in stubs/UnityEngine: it builds the
 /// scenes that the scripts ask for, steps their frames and plays as a player would, printing what
-/// the screen shows and each scene that the scripts ask for. Usage: [TR mission number, 1 to 10].
+/// the screen shows and each scene that the scripts ask for. Its argument: the TR mission number, 1 to 10 (1 by default).
 /// </summary>
 public static class Program
 {
@@ -44,7 +44,7 @@ public static class Program
 				return;
 			scene = SceneManager.sceneAsked;
 		}
-		Console.WriteLine($"== scene {scene}: a main menu, not part of these scripts; the run ends");
+		Console.WriteLine(scene == null ? "== no scene asked for; the run ends" : $"== scene {scene}: a main menu, not part of these scripts; the run ends");
 	}
 
 	static void Play_TR()

@@ -114,6 +114,10 @@ public class MissionTR_Tests : SceneTest
 		Transform commander = tanks[0].transform;
 		Assert.True(Vector3.Distance(tanks[1].transform.position, commander.TransformPoint(Vector3.right * 60)) < 40);
 		Assert.True(Vector3.Distance(tanks[2].transform.position, commander.TransformPoint(Vector3.right * -90)) < 40);
+		Tap("Map View");
+		Run(2);
+		Assert.True(Play.mapViewSelected && Drawn("Third-Person View"));
+		Assert.True(Vector3.Distance(Camera.main.transform.position, tanks[0].axis_Turret.position) < 40);
 	}
 
 	[Fact]

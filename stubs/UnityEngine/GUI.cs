@@ -8,8 +8,8 @@ namespace UnityEngine
 {
 	public class Texture : Object { }
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum ScaleMode { StretchToFill }
+	public enum FontStyle { Normal, Bold, BoldAndItalic }
 
 	public class GUIStyleState
 	{
@@ -75,7 +75,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { Delete, Equals, LeftArrow, RightArrow }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch
 	{

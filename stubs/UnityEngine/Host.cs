@@ -102,7 +102,7 @@ namespace UnityEngine
 			var key = (c.GetType(), name);
 			if (!methods.TryGetValue(key, out MethodInfo m))
 				methods[key] = m = key.Item1.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			m?.Invoke(c, args.Length == m.GetParameters().Length ? args : null);
+			m?.Invoke(c, args);
 		}
 	}
 
