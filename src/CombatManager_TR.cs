@@ -60,8 +60,10 @@ public class CombatManager_TR : MonoBehaviour {
 	int Find_Nearest(bool[] isLive, Transform[] units, Vector3 position, float range){
 		int nearest = 0;
 		for (int i = 1; i < isLive.Length; i++){
-			if (isLive[i] && Vector3.Distance(position, units[i].position) <= range){
-				range = Vector3.Distance(position, units[i].position);
+			if (!isLive[i]) continue;
+			float distance = Vector3.Distance(position, units[i].position);
+			if (distance <= range){
+				range = distance;
 				nearest = i;
 			}
 		}

@@ -12,8 +12,12 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 
-		internal Vector3 Min => transform.TransformPoint(center) - size / 2;
-		internal Vector3 Max => transform.TransformPoint(center) + size / 2;
+		/// <summary>The world box: the centre placed by the transform, the size kept axis-aligned.</summary>
+		internal (Vector3 min, Vector3 max) Box()
+		{
+			Vector3 c = transform.TransformPoint(center);
+			return (c - size / 2, c + size / 2);
+		}
 	}
 
 	public struct RaycastHit
@@ -53,7 +57,7 @@ namespace UnityEngine
 				if (c.gameObject.layer == 2)
 					continue;
 				float near = 0, far = best;
-				Vector3 min = c.Min, max = c.Max;
+				var (min, max) = c.Box();
 				if (Slab(origin.x, d.x, min.x, max.x, ref near, ref far) && Slab(origin.y, d.y, min.y, max.y, ref near, ref far) &&
 				    Slab(origin.z, d.z, min.z, max.z, ref near, ref far) && near > 0)
 				{
@@ -78,13 +82,14 @@ namespace UnityEngine
 		internal static void Triggers()
 		{
 			List<BoxCollider> all = Colliders();
-			Vector3[] mins = all.ConvertAll(c => c.Min).ToArray(), maxs = all.ConvertAll(c => c.Max).ToArray();
+			var boxes = all.ConvertAll(c => c.Box());
 			var now = new HashSet<(BoxCollider, BoxCollider)>();
 			var entered = new List<(BoxCollider, BoxCollider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
-					Vector3 aMin = mins[i], aMax = maxs[i], bMin = mins[j], bMax = maxs[j];
+					var (aMin, aMax) = boxes[i];
+					var (bMin, bMax) = boxes[j];
 					if (aMin.x <= bMax.x && bMin.x <= aMax.x && aMin.y <= bMax.y && bMin.y <= aMax.y && aMin.z <= bMax.z && bMin.z <= aMax.z)
 					{
 						var pair = (all[i], all[j]);
