@@ -54,8 +54,9 @@ namespace UnityEngine
 			return d;
 		}
 
-		public static void Label(Rect position, string text) => Add("Label", position, text);
-		public static void Label(Rect position, string text, GUIStyle style) => Add("Label", position, text);
+		/// <summary>A label with no text shows nothing, and is not recorded.</summary>
+		public static void Label(Rect position, string text) { if (text != null) Add("Label", position, text); }
+		public static void Label(Rect position, string text, GUIStyle style) => Label(position, text);
 		public static void DrawTexture(Rect position, Texture image) => Add("Texture", position, image?.name);
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) => DrawTexture(position, image);
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => DrawTexture(position, image);
