@@ -33,10 +33,9 @@ public class Ctrl_Aircraft_TR : MonoBehaviour
 	public Texture  image_TI;
 
 	/// <summary>
-	/// Field initializer runs at construction, so the marker size uses the screen height at spawn.
-	/// At 1080 pixels high it is 21 pixels.
+	/// Set in Init_GUI from the screen height at spawn. At 1080 pixels high it is 21 pixels.
 	/// </summary>
-	private int	   size_TI = Screen.height/50;
+	private int	   size_TI;
 	private float  moveVelocity;
 	private float  range_Detect;
 
@@ -131,6 +130,7 @@ public class Ctrl_Aircraft_TR : MonoBehaviour
 
 	void Init_GUI ()
 	{
+		size_TI = Screen.height/50;
 		styleInfo = new GUIStyle();
 		styleInfo.richText = true;
 		styleInfo.fontSize = Screen.height/65;

@@ -5,9 +5,9 @@ public class Ctrl_Artillery_TR : MonoBehaviour {
 
 	/// <summary>
 	/// The marker size follows the screen height; for example a 1080 pixel screen gives 21 pixels.
-	/// It is read once when the object is created.
+	/// It is read once, in Init_GUI.
 	/// </summary>
-	private int size_TI = Screen.height / 50;
+	private int size_TI;
 
 	public bool isLive;
 	public bool isEnemy;
@@ -232,6 +232,7 @@ public class Ctrl_Artillery_TR : MonoBehaviour {
 
 	private void Init_GUI()
 	{
+		size_TI = Screen.height / 50;
 		styleInfo = new GUIStyle();
 		styleInfo.richText = true;
 		styleInfo.fontSize = Screen.height / 65;
@@ -264,7 +265,7 @@ public class Ctrl_Artillery_TR : MonoBehaviour {
 							// The GUI y axis points down while screen space y points up, so y is
 							// flipped with Screen.height.
 							GUI.DrawTexture (new Rect (positionOnScreen.x - size_TI * 0.5f, Screen.height - positionOnScreen.y - size_TI * 0.75f, size_TI, size_TI), image_TI, ScaleMode.StretchToFill);
-							GUI.Label (new Rect (positionOnScreen.x - size_TI * 0.5f, Screen.height - positionOnScreen.y - size_TI * 1f, size_TI, size_TI), myCompany.ToString ());
+							GUI.Label (new Rect (positionOnScreen.x - size_TI * 0.5f, Screen.height - positionOnScreen.y - size_TI * 1f, size_TI, size_TI), myCompany.ToString (), styleInfo);
 						}
 					}
 					else 

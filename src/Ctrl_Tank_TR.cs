@@ -47,7 +47,7 @@ public class Ctrl_Tank_TR : MonoBehaviour {
 	private Transform m_transform;
 	private Transform pos_View;
 	private GUIStyle styleInfo;
-	private int size_TI = Screen.height/50;
+	private int size_TI;
 	private float distance_Rally = 35;									
 	private float distance_Formation = 30;									
 	private float distanceFront;
@@ -171,6 +171,7 @@ public class Ctrl_Tank_TR : MonoBehaviour {
 		originVelocity = moveVelocity;
 	}
 	void Init_GUI(){						
+		size_TI = Screen.height/50;
 		styleInfo = new GUIStyle();
 		styleInfo.richText = true;
 		styleInfo.fontSize = Screen.height/65;
@@ -194,7 +195,7 @@ public class Ctrl_Tank_TR : MonoBehaviour {
 							// square higher than enemy markers, and the company number is drawn
 							// above them.
 							GUI.DrawTexture(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*0.75f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);
-							GUI.Label(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*1f), size_TI, size_TI), myCompany.ToString());														
+							GUI.Label(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*1f), size_TI, size_TI), myCompany.ToString(), styleInfo);														
 						}
 					}else{
 						if (missionPlayManager.mapViewSelected){

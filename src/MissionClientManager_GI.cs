@@ -36,8 +36,8 @@ public class MissionClientManager_GI : MonoBehaviour
 
 	private		float	confirmButtonEffect;
 
-	private		float	menuButtonSize = Screen.width / 15;
-	private		float	buttonSize = Screen.width / 7;
+	private		float	menuButtonSize;
+	private		float	buttonSize;
 
 
 
@@ -50,6 +50,8 @@ public class MissionClientManager_GI : MonoBehaviour
 
 	void Init_GUI()
     {
+		menuButtonSize = Screen.width / 15;
+		buttonSize = Screen.width / 7;
 		styleButton = new GUIStyle();
 		styleButton.richText = true;
 		styleButton.fontSize = Screen.height / 45;
@@ -155,9 +157,9 @@ public class MissionClientManager_GI : MonoBehaviour
 			{
 				num_EnemyVehiclesDestroyed++;
 			}
-			// Grows the confirm button from zero to full size in about 0.4 seconds (1 / 2.5); it
-			// can overshoot 1 by one frame's step.
-			if (confirmButtonEffect < 1)
+			// Grows the confirm button from zero to full size in about 0.4 seconds (1 / 2.5), once
+			// per frame at its repaint; it can overshoot 1 by one frame's step.
+			if (confirmButtonEffect < 1 && Event.current.type == EventType.Repaint)
             {
 				confirmButtonEffect += Time.deltaTime * 2.5f;
 			}

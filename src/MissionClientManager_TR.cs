@@ -24,13 +24,12 @@ public class MissionClientManager_TR : MonoBehaviour
     public Texture image_Menu, image_MainTitle, image_ReturnButton, image_RestartButton, image_HomeButton, image_ExitButton, image_ConfirmButton,
                             image_Victory, image_Defeat;
     /// <summary>
-    /// Computed once when the component is created, so a later change of resolution does not resize
-    /// the buttons.
+    /// Computed once in Init_GUI, so a later change of resolution does not resize the buttons.
     /// </summary>
-    private float menuButtonSize = Screen.width / 15;
+    private float menuButtonSize;
     
     private MissionPlayManager_TR missionPlayManager;
-    private float buttonSize = Screen.width / 7;
+    private float buttonSize;
     private GUIStyle styleButton;
     private float confirmButtonEffect;
 
@@ -46,6 +45,8 @@ public class MissionClientManager_TR : MonoBehaviour
 
     private void Init_GUI()
     {
+        menuButtonSize = Screen.width / 15;
+        buttonSize = Screen.width / 7;
         styleButton = new GUIStyle();
         styleButton.richText = true;
         styleButton.fontSize = Screen.height / 45;
@@ -126,9 +127,9 @@ public class MissionClientManager_TR : MonoBehaviour
                 GUI.DrawTexture(new Rect(Screen.width * 0.5f - buttonSize * 1.5f, Screen.height * 0.1f, buttonSize * 3, buttonSize * 3), image_Defeat);     // 패배 표시
 
 
-            // Grows from 0 to about 1 in 0.4 seconds, since it rises 2.5 per second. The last step
-            // can take it slightly past 1.
-            if(confirmButtonEffect < 1.0f)
+            // Grows from 0 to about 1 in 0.4 seconds, since it rises 2.5 per second, once per frame
+            // at its repaint. The last step can take it slightly past 1.
+            if(confirmButtonEffect < 1.0f && Event.current.type == EventType.Repaint)
             {
                 confirmButtonEffect += Time.deltaTime * 2.5f;
             }

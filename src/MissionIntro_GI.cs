@@ -11,10 +11,9 @@ public class MissionIntro_GI : MonoBehaviour
 	private		Vector2						sizeInfo;
 
 	/// <summary>
-	/// Field initialisers read Screen when the component is created, so the caption box does not
-	/// follow later resolution changes.
+	/// Init_GUI reads Screen once, so the caption box does not follow later resolution changes.
 	/// </summary>
-	private		float		infoSize = Screen.height / 10;
+	private		float		infoSize;
 
 	void Awake ()
     {
@@ -25,6 +24,7 @@ public class MissionIntro_GI : MonoBehaviour
 
 	void Init_GUI()
     {
+		infoSize = Screen.height / 10;
 		styleInfo = new GUIStyle();
 		styleInfo.richText = true;
 		styleInfo.fontSize = Screen.height / 40;

@@ -30,11 +30,11 @@ public class MissionIntro_TR : MonoBehaviour
     private GUIContent contentInfo;
     private Vector2 sizeInfo;
     /// <summary>
-    /// Screen size is captured once when the component is created.
+    /// Screen size is captured once, in Init_GUI.
     /// </summary>
-    private float infoSize = Screen.height / 10;
-    private float screenWidth = Screen.width;
-    private float screenHeight = Screen.height;
+    private float infoSize;
+    private float screenWidth;
+    private float screenHeight;
 
 
     /// <summary>
@@ -118,6 +118,9 @@ public class MissionIntro_TR : MonoBehaviour
 
     private void Init_GUI()
     {
+        infoSize = Screen.height / 10;
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
         styleInfo = new GUIStyle();
         styleInfo.richText = true;
         styleInfo.fontSize = Screen.height / 40;

@@ -33,6 +33,15 @@ namespace UnityEngine
 		public GUIContent(string text) { this.text = text; }
 	}
 
+	public enum EventType { Repaint }
+
+	/// <summary>The GUI event being handled: the host calls OnGUI once a frame, as its repaint.</summary>
+	public class Event
+	{
+		public static Event current { get; } = new Event();
+		public EventType type => EventType.Repaint;
+	}
+
 	public static class GUI
 	{
 		/// <summary>One thing drawn: a Label, Button or Texture, with its text or the texture's name.</summary>

@@ -114,10 +114,14 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1;
 	}
 
+	/// <summary>As in Unity, the size may not be read in a script's constructor or field initializer.</summary>
 	public static class Screen
 	{
-		public static int width { get; set; } = 1920;
-		public static int height { get; set; } = 1080;
+		static int w = 1920, h = 1080;
+		internal static bool constructing;
+		public static int width { get => Read(w); set => w = value; }
+		public static int height { get => Read(h); set => h = value; }
+		static int Read(int size) => constructing ? throw new InvalidOperationException("Screen size is not allowed in a constructor; read it in Awake or Start") : size;
 	}
 
 	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, Android }

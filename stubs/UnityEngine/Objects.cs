@@ -85,7 +85,10 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			T c = Attach(new T());
+			Screen.constructing = true;
+			T c;
+			try { c = new T(); } finally { Screen.constructing = false; }
+			Attach(c);
 			if (awake)
 				Host.Send(c, "Awake");
 			return c;
