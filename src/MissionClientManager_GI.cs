@@ -1,8 +1,5 @@
-using System.Diagnostics;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Advertisements;
 
 public class MissionClientManager_GI : MonoBehaviour
 

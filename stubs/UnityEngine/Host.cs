@@ -154,15 +154,3 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName) => sceneAsked = sceneName;
 	}
 }
-
-namespace UnityEngine.UI
-{
-	/// <summary>Placeholder so that the namespace resolves; the scripts use nothing from it.</summary>
-	internal class Placeholder { }
-}
-
-namespace UnityEngine.Advertisements
-{
-	/// <summary>Placeholder so that the namespace resolves; no ad service is called.</summary>
-	internal class Placeholder { }
-}
