@@ -25,8 +25,8 @@ public class Ctrl_Bomb_TR : MonoBehaviour
 
 	private void Awake()
 	{
-		m_transform = base.transform;
-		source_Effect = base.gameObject.GetComponent<AudioSource>();
+		m_transform = transform;
+		source_Effect = gameObject.GetComponent<AudioSource>();
 		source_Effect.clip = clip_Drop;
 		source_Effect.volume = 0.2f;
 		if (!isNotRandomPosition)
@@ -50,7 +50,7 @@ public class Ctrl_Bomb_TR : MonoBehaviour
 			m_transform.position += new Vector3(Random.Range(-90f, 90f), 0f, Random.Range(-90f, 90f));
 		}
 		// Removes the munition after 10 seconds even if it never hits anything.
-		Object.Destroy(base.gameObject, 10f);
+		Destroy(gameObject, 10f);
 	}
 
 	private void FlyToTarget()
@@ -118,10 +118,10 @@ public class Ctrl_Bomb_TR : MonoBehaviour
 		// lingers for 1.5 seconds, since isExploded stays true.
 		if (isExploded && !COT_Exploded)
 		{
-			Object.Instantiate(explosion, m_transform.position, m_transform.rotation);
-			Object.Instantiate(deathZone, m_transform.position, m_transform.rotation);
-			Object.Instantiate(explosionDecal, m_transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.Euler(Vector3.up));
-			Object.Destroy(base.gameObject, 1.5f);
+			Instantiate(explosion, m_transform.position, m_transform.rotation);
+			Instantiate(deathZone, m_transform.position, m_transform.rotation);
+			Instantiate(explosionDecal, m_transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.Euler(Vector3.up));
+			Destroy(gameObject, 1.5f);
 			COT_Exploded = true;
 		}
 	}
