@@ -142,22 +142,20 @@ public class Ctrl_Aircraft_TR : MonoBehaviour
 	{
 		if(isLive && !missionPlayManager.missionFinished && !missionClient.menuOn)
 		{
-			Vector3 worldToScreen = Camera.main.WorldToScreenPoint(m_transform.position);
-			Vector3 target = pos_View.position - m_transform.position;
+			Vector3 positionOnScreen = Camera.main.WorldToScreenPoint(m_transform.position);
+			Vector3 targetDir = pos_View.position - m_transform.position;
 			// Only a non-positive dot, meaning the plane is not behind the view, gets a marker;
 			// this stops WorldToScreenPoint mirroring planes behind the camera onto the screen.
-			float dot = Vector3.Dot(target,pos_View.forward);
-
-			if (dot <= 0)
+			if (Vector3.Dot(targetDir,pos_View.forward) <= 0)
 			{
 				// The marker is skipped unless it fits wholly on screen, half its size from each
 				// edge.
-				if(worldToScreen.x < size_TI/2 || worldToScreen.x > Screen.width-size_TI/2 ||
-				   worldToScreen.y < size_TI/2 || worldToScreen.y > Screen.height-size_TI/2)
+				if(positionOnScreen.x < size_TI/2 || positionOnScreen.x > Screen.width-size_TI/2 ||
+				   positionOnScreen.y < size_TI/2 || positionOnScreen.y > Screen.height-size_TI/2)
 				   	return;
 
-				GUI.DrawTexture(new Rect(worldToScreen.x-size_TI*0.5f, 
-				                         Screen.height-worldToScreen.y-size_TI*0.5f, size_TI, size_TI), image_TI);
+				GUI.DrawTexture(new Rect(positionOnScreen.x-size_TI*0.5f, 
+				                         Screen.height-positionOnScreen.y-size_TI*0.5f, size_TI, size_TI), image_TI);
 			}	
 		}
 	}

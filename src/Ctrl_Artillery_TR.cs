@@ -246,11 +246,11 @@ public class Ctrl_Artillery_TR : MonoBehaviour {
 		{
 			Vector3 positionOnScreen = Camera.main.WorldToScreenPoint (m_transform.position);
 
-			Vector3 targetDist = pos_View.position - m_transform.position;
+			Vector3 targetDir = pos_View.position - m_transform.position;
 		
 			// A marker is drawn only when the dot product is zero or less, meaning the piece is
 			// not ahead of the view along its forward axis.
-			if (Vector3.Dot (targetDist, pos_View.forward) <= 0f) 
+			if (Vector3.Dot (targetDir, pos_View.forward) <= 0f) 
 			{
 				// Half a marker of margin is kept inside every screen edge so the icon is never
 				// clipped.

@@ -179,32 +179,32 @@ public class Ctrl_Tank_TR : MonoBehaviour {
 	}
 	void OnGUI(){
 		if (isLive && !missionPlayManager.missionFinished && !missionClient.menuOn && viewReady){
-			Vector3 dir_Guide = Camera.main.WorldToScreenPoint(m_transform.position);	
+			Vector3 positionOnScreen = Camera.main.WorldToScreenPoint(m_transform.position);	
 			Vector3 targetDir = pos_View.position - m_transform.position;						
 			// WorldToScreenPoint also returns coordinates for points behind the camera. This dot
 			// test keeps only tanks in front of the view.
 			if (Vector3.Dot (targetDir, pos_View.forward) <= 0) {
 				// The marker is skipped when its square would cross a screen edge.
-				if (dir_Guide.x >= size_TI*0.5f && dir_Guide.x <= Screen.width - (size_TI*0.5f) && 
-				    dir_Guide.y >= size_TI*0.5f && 	dir_Guide.y <= Screen.height- (size_TI*0.5f)){
+				if (positionOnScreen.x >= size_TI*0.5f && positionOnScreen.x <= Screen.width - (size_TI*0.5f) && 
+				    positionOnScreen.y >= size_TI*0.5f && 	positionOnScreen.y <= Screen.height- (size_TI*0.5f)){
 					if (!isEnemy){
 						if (Vector3.Distance(m_transform.position, pos_View.position) > 50){
 							// Screen space counts y from the bottom and GUI space counts it from
 							// the top, hence Screen.height minus y. Player markers sit a quarter
 							// square higher than enemy markers, and the company number is drawn
 							// above them.
-							GUI.DrawTexture(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*0.75f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);
-							GUI.Label(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*1f), size_TI, size_TI), myCompany.ToString(), styleInfo);														
+							GUI.DrawTexture(new Rect(positionOnScreen.x - (size_TI*0.5f), Screen.height- positionOnScreen.y - (size_TI*0.75f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);
+							GUI.Label(new Rect(positionOnScreen.x - (size_TI*0.5f), Screen.height- positionOnScreen.y - (size_TI*1f), size_TI, size_TI), myCompany.ToString(), styleInfo);														
 						}
 					}else{
 						if (missionPlayManager.mapViewSelected){
 							// In map view, enemy markers show only between 50 and 2500 units from
 							// the camera. Otherwise they show at any distance.
 							if (Vector3.Distance(m_transform.position, pos_View.position) < 2500 && 	Vector3.Distance(m_transform.position, pos_View.position) > 50){												
-								GUI.DrawTexture(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*0.5f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);							
+								GUI.DrawTexture(new Rect(positionOnScreen.x - (size_TI*0.5f), Screen.height- positionOnScreen.y - (size_TI*0.5f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);							
 							}			
 						}else{
-							GUI.DrawTexture(new Rect(dir_Guide.x - (size_TI*0.5f), Screen.height- dir_Guide.y - (size_TI*0.5f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);							
+							GUI.DrawTexture(new Rect(positionOnScreen.x - (size_TI*0.5f), Screen.height- positionOnScreen.y - (size_TI*0.5f), size_TI, size_TI), image_TI, ScaleMode.StretchToFill, true, 0);							
 						}																	
 					}														
 				}			
